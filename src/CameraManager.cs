@@ -128,10 +128,12 @@ namespace BrireLor
                 }
             }
 
-            // The offsets are rotated cumulatively, so a non-zero orbitX keeps turning the camera
-            // every frame until the Rotate methods set it again.
-            xOrbitOffset = Quaternion.AngleAxis(orbitX * speedX, Vector3.up) * xOrbitOffset;
-            yOrbitOffset = Quaternion.AngleAxis(orbitY * speedY, Vector3.right) * yOrbitOffset;
+            // The Rotate methods already scale orbitX and orbitY by speed, so they are degrees;
+            // once applied they are cleared, so the camera stops when the stick is let go.
+            xOrbitOffset = Quaternion.AngleAxis(orbitX, Vector3.up) * xOrbitOffset;
+            yOrbitOffset = Quaternion.AngleAxis(orbitY, Vector3.right) * yOrbitOffset;
+            orbitX = 0f;
+            orbitY = 0f;
             
             // This runs after the mount block, so in every branch the final camera position comes
             // from the orbit offsets.
@@ -257,17 +259,16 @@ namespace BrireLor
                 }
                 default:
                 {
-                    // Both branches index StationMounts; the index must stay inside that list or
-                    // the lookup throws.
-                    if (activeCameraIndex - 3 > AutoMounts.Count)
+                    // Auto mounts come first, then station mounts.
+                    if (activeCameraIndex - 4 >= AutoMounts.Count)
                     {
-                        lerpTargetPosition = StationMounts[activeCameraIndex - 3 - AutoMounts.Count].position;
-                        ActiveMount = StationMounts[activeCameraIndex - 3 - AutoMounts.Count];
+                        lerpTargetPosition = StationMounts[activeCameraIndex - 4 - AutoMounts.Count].position;
+                        ActiveMount = StationMounts[activeCameraIndex - 4 - AutoMounts.Count];
                     }
                     else
                     {
-                        lerpTargetPosition = StationMounts[activeCameraIndex - 3].position;
-                        ActiveMount = StationMounts[activeCameraIndex - 3];
+                        lerpTargetPosition = AutoMounts[activeCameraIndex - 4].position;
+                        ActiveMount = AutoMounts[activeCameraIndex - 4];
                     }
 
                     break;

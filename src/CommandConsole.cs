@@ -80,7 +80,7 @@ namespace BrireLor
                     Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                     // Clicking an actor within 25 units appends its ActorInstanceID to the input.
                     if (Physics.Raycast(ray, out hit, 25f))
-                        if (hit.transform.gameObject.GetComponent<Statistics>() != null)
+                        if (hit.transform.gameObject.GetComponent<StatisticsManager>() != null)
                             ConsoleInput += hit.transform.gameObject.GetComponent<StatisticsManager>().Stats.ActorInstanceID;
                 }
 
@@ -260,12 +260,23 @@ namespace BrireLor
         private void SpawnActor(string instaceID, int? instanceCount = 1)
         {
             StatisticsManager sm = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>();
+            // Each copy is registered under the id followed by the count of registered actors,
+            // e.g. guard2, so later commands can address it.
+            for (int i = 0; i < instanceCount; i++)
+            {
+                GameObject copy = Instantiate(sm.gameObject, sm.transform.position, sm.transform.rotation);
+                copy.GetComponent<StatisticsManager>().Stats.ActorInstanceID = instaceID + InstanceManager.ActorInstances.Count;
+                InstanceManager.ActorInstances.Add(copy);
+            }
         }
 
         private void RespawnActor(string instaceID)
         {
             StatisticsManager sm = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>();
-
+            sm.Stats.Alive = true;
+            sm.Stats.Health = sm.Stats.MaxHealth;
+            sm.Stats.Stamina = sm.Stats.MaxStamina;
+            sm.Stats.Magic = sm.Stats.MaxMagic;
         }
 
         private void DespawnActor(string instaceID)
@@ -294,14 +305,14 @@ namespace BrireLor
                     childTransform.gameObject.SetActive(true);
             }
 
-            // RuntimeManager is updated to the new actor here;
-            // InstanceManager.CurrentPlayerActorInstanceID is not set by this method.
             RuntimeManager.PlayerActorInstance = newPlayerActorInstance;
+            InstanceManager.CurrentPlayerActorInstanceID = instaceID;
         }
 
         private void ToggleActorGodMode(string instaceID)
         {
             Statistics Stats = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>().Stats;
+            Stats.Invincible = !Stats.Invincible;
         }
 
         private void DriveMotor(string instaceID, string direction)

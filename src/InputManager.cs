@@ -81,6 +81,7 @@ namespace BrireLor
         private KeyCode menuLeftKeyboardInput = KeyCode.LeftArrow;
         private KeyCode menuRightKeyboardInput = KeyCode.RightArrow;
         private KeyCode characterScreenKeyboardInput = KeyCode.Tab;
+        private KeyCode commandConsoleKeyboardInput = KeyCode.BackQuote;
         /// <summary>
         /// inputMin is used only for device detection, not as a press threshold in HandleInput.
         /// </summary>
@@ -113,6 +114,9 @@ namespace BrireLor
         {
             updateInputStates();
             updateCurrentInputScheme();
+            // The console opens and closes in every state.
+            if (Input.GetKeyDown(commandConsoleKeyboardInput))
+                CommandConsole.CommandConsoleOpen = !CommandConsole.CommandConsoleOpen;
             switch (CurrentState)
             {
                 case InputState.World:

@@ -26,8 +26,8 @@ namespace BrireLor
         public bool Swimming;
 
         /// <summary>
-        /// Run and Strafe set this to true, and no code here sets it back to false, so once any
-        /// movement has happened the idle reset in Update stops running.
+        /// Run and Strafe set this to true; Update clears it at its end, so the idle reset runs on
+        /// the next frame with no movement.
         /// </summary>
         public bool Moving = false;
 
@@ -137,6 +137,7 @@ namespace BrireLor
                 currentMoveSpeed = 0;
                 this.Animator.SetFloat(AnimationMagnitudeField, 0f);
             }
+            this.Moving = false;
             #endregion
         }
 

@@ -35,8 +35,13 @@ namespace BrireLor
 
         #region Methods
 
+        /// <summary>
+        /// An unprotected hit on an off-balance actor knocks it down.
+        /// </summary>
         public void ReceiveCriticalBlow(float damage, float momentum, AparrelSlot slot, DamageType damageType)
-        { }
+        {
+            ReceiveStagger();
+        }
 
         /// <summary>
         /// Three-step escalation: the first hit sets Staggered, a hit while staggered sets
@@ -80,11 +85,13 @@ namespace BrireLor
                     finalDamage = (int)(fullProtectionMultiplier * (float)(baseDamage + momentum * momentumToDamageMultiplier));
                     // Full protection can never be fatal: the damage is capped to leave at least 1
                     // health.
-                    if (finalDamage > Stats.Health)
+                    if (finalDamage >= Stats.Health)
                         finalDamage = Stats.Health - 1;
                     break;
             }
-            Stats.Health = Stats.Health - finalDamage;
+            // An Invincible actor loses no health.
+            if (!Stats.Invincible)
+                Stats.Health = Stats.Health - finalDamage;
 
             if (Stats.Health <= 0)
                 Kill();

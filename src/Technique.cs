@@ -10,7 +10,7 @@ namespace BrireLor
     public class Technique : MonoBehaviour
     {
         public int ID;
-        public Equipable Weapon;
+        public Weapon Weapon;
         public string FriendlyName;
         public EquipableArea EquipSlots;
         public HitBox[] HitBoxes;

@@ -50,11 +50,10 @@ namespace BrireLor
                         wop.FriendlyName = wo.Name;
                         wop.Type = wo.Type;
                         wop.Key = wo.Key;
-                        // X and Y are stored relative to the terrain by adding the cell offset,
-                        // but Z is the world position.
+                        // Positions are stored relative to the terrain by adding the cell offset.
                         wop.PositionX = wo.gameObject.transform.localPosition.x + cell.gameObject.transform.localPosition.x;
                         wop.PositionY = wo.gameObject.transform.localPosition.y + cell.gameObject.transform.localPosition.y; ;
-                        wop.PositionZ = wo.gameObject.transform.position.z;
+                        wop.PositionZ = wo.gameObject.transform.localPosition.z + cell.gameObject.transform.localPosition.z;
                         // These are quaternion components, not Euler angles.
                         wop.RotationX = wo.gameObject.transform.rotation.x;
                         wop.RotationY = wo.gameObject.transform.rotation.y;
