@@ -99,13 +99,13 @@ namespace Example
             this.MenuManager = child("Menu", canvas).AddComponent<MenuManager>();
             this.MenuManager.MenuWrapper = this.MenuManager.gameObject;
             GameObject row = child("Continue", this.MenuManager.gameObject);
-            row.transform.position = new Vector3(960f, 540f, 0f);
             row.AddComponent<Image>().size = new Vector2(400f, 60f);
             NavigationOption option = row.AddComponent<NavigationOption>();
             option.Type = NavigationButtonType.Row;
             Text label = child("Label", row).AddComponent<Text>();
             label.text = "Continue";
             label.size = new Vector2(200f, 40f);
+            row.transform.position = new Vector3(960f, 540f, 0f);
             UnityEvent closeMenu = new UnityEvent();
             closeMenu.AddListener(this.MenuManager.CloseMenu);
             this.MenuManager.Options.Add(closeMenu);
