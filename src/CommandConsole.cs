@@ -71,8 +71,9 @@ namespace BrireLor
                 // Remembers this frame's space state to block a second space in the same frame.
                 oldSpaceKeyState = Input.GetKeyDown(SpaceKey);
 
+                // Up recalls the newest history line; with no history yet the input stays.
                 if (Input.GetKeyDown(UpArrowKey))
-                    ConsoleInput = consoleLines[consoleLines.Length-1];
+                    ConsoleInput = consoleLines[consoleLines.Length-1] ?? ConsoleInput;
 
                 if (Input.GetMouseButtonDown(0))
                 {

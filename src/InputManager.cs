@@ -56,7 +56,7 @@ namespace BrireLor
         private KeyCode RunBackwardKeyboardInput = KeyCode.S;
         private KeyCode StrafeLeftKeyboardInput = KeyCode.A;
         private KeyCode StrafeRightKeyboardInput = KeyCode.D;
-        private KeyCode ChangeCameraKeyboardInput = KeyCode.F;
+        private KeyCode ChangeCameraKeyboardInput = KeyCode.V;
         private string RotateCameraVerticalKeyboardInput = "Mouse Y";
         private string RotateCameraHorizontalKeyboardInput = "Mouse X";
         private string menuGamepadInput = "Start";
@@ -136,13 +136,13 @@ namespace BrireLor
         /// The keyboard and mouse checks run last, so if both devices are active in the same frame,
         /// PC wins. Only the inputs listed in Start count. Menu arrows, Escape, Start, Tab and the
         /// keyboard accept, cancel and drop keys never change the scheme. Axes switch the scheme
-        /// only on a positive reading above inputMin (0.01).
+        /// on a reading beyond inputMin (0.01) either way.
         /// </summary>
         private void updateCurrentInputScheme()
         {
             foreach (string gamepadAxisInput in gamepadAxisInputs)
             {
-                if (Input.GetAxis(gamepadAxisInput) > inputMin)
+                if (System.Math.Abs(Input.GetAxis(gamepadAxisInput)) > inputMin)
                 {
                     CurrentScheme = InputScheme.Xbox;
                 }
@@ -156,7 +156,7 @@ namespace BrireLor
             }
             foreach (string keyboardAxisInput in keyboardAxisInputs)
             {
-                if (Input.GetAxis(keyboardAxisInput) > inputMin)
+                if (System.Math.Abs(Input.GetAxis(keyboardAxisInput)) > inputMin)
                 {
                     CurrentScheme = InputScheme.PC;
                 }
@@ -293,9 +293,10 @@ namespace BrireLor
             uiPointerEventData.position = Input.mousePosition;
             List<RaycastResult> uiRaycastResults = new List<RaycastResult>();
             UIRaycaster.Raycast(uiPointerEventData, uiRaycastResults);
-            // Every UI element under the pointer is handled, not just the topmost. A
+            // Every option under the pointer is handled once, not just the topmost. A
             // NavigationOption on the hit object or its direct parent is accepted, and
             // grandparents are not searched.
+            List<NavigationOption> handledOptions = new List<NavigationOption>();
             foreach (RaycastResult result in uiRaycastResults)
             {
                 NavigationOption navigationOption = result.gameObject.GetComponent<NavigationOption>();
@@ -306,8 +307,9 @@ namespace BrireLor
                         navigationOption = result.gameObject.transform.parent.GetComponent<NavigationOption>();
                     }
                 }
-                if (navigationOption != null)
+                if (navigationOption != null && !handledOptions.Contains(navigationOption))
                 {
+                    handledOptions.Add(navigationOption);
                     switch (CurrentState)
                     {
                         case InputState.OutGameMenu:
@@ -335,10 +337,8 @@ namespace BrireLor
                         default:
                             break;
                     }
-                    // GetMouseButton is true on every frame the button is held. Keeping the left
-                    // button down over an option calls SelectNavigationOption once per frame, and
-                    // once per matching hit in the same frame.
-                    if (Input.GetMouseButton(0))
+                    // A click selects the option once, on the frame the left button goes down.
+                    if (Input.GetMouseButtonDown(0))
                     {
                         SelectNavigationOption(navigationOption);
                     }
@@ -612,7 +612,7 @@ namespace BrireLor
                                 if (onChordLongPress == null && onChordShortPress != null && !separatelyHandleLongPressAndShortPress) { onChordShortPress(); } // run the on-chord short press delegate if the on-chord long press delegate is null
                             }
                         }
-                        handleInputTimerActive[inputName] = true; // restart the input timer for future input handling
+                        handleInputTimerActive[inputName] = false; // the input timer stays stopped until the next press has begun
                         handleInputOldState[inputName] = false; // we can start over here because the input has been released and its timer has been zeroed out
                     }
                     else // if the input was registered as being held down

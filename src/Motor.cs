@@ -61,8 +61,8 @@ namespace BrireLor
         private string MountingEndVariableName = "MountingEnd";
         private string MountingActiveVariableName = "Mounted";
         /// <summary>
-        /// Written to the magnitude parameter while sprinting, in place of BaseSpeed, so the
-        /// animator can select the sprint blend.
+        /// Written to the magnitude parameter in place of BaseSpeed while sprinting, by Update and
+        /// by each move, so the animator can select the sprint blend.
         /// </summary>
         private float sprintMagnitude = 1.5f;
 
@@ -142,9 +142,9 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Positive values move along world -Z, because the vector is negated and built from the
-        /// world axis rather than the facing direction. The displacement is value * BaseSpeed *
-        /// deltaTime, so BaseSpeed counts twice when value is derived from it.
+        /// Positive values move along the actor's own -Z, because the vector is negated. The
+        /// displacement is value * BaseSpeed * deltaTime, so BaseSpeed counts twice when value is
+        /// derived from it.
         /// </summary>
         public void Run(float value)
         {
@@ -156,14 +156,14 @@ namespace BrireLor
                 // MovePosition is used when a Rigidbody exists so the move goes through physics;
                 // otherwise the transform is translated directly.
                 if (rigidBody != null)
-                    rigidBody.MovePosition(rigidBody.transform.position + Vector3.forward * -value * this.BaseSpeed * Time.deltaTime);
+                    rigidBody.MovePosition(rigidBody.transform.position + rigidBody.transform.rotation * Vector3.forward * -value * this.BaseSpeed * Time.deltaTime);
                 else
                     this.transform.Translate(Vector3.forward * -value * this.BaseSpeed * Time.deltaTime);
 
                 if (Animated)
                 {
                     Animator.SetFloat(AnimationVerticalField, value);
-                    Animator.SetFloat(AnimationMagnitudeField, this.BaseSpeed);
+                    Animator.SetFloat(AnimationMagnitudeField, this.Sprinting ? this.sprintMagnitude : this.BaseSpeed);
                 }
                 // Only forward and back movement asks the camera to realign; strafing and rotation
                 // do not.
@@ -180,8 +180,8 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Positive values move toward world -X (Vector3.left), and the displacement scales the
-        /// same way as in Run.
+        /// Positive values move toward the actor's own -X (Vector3.left), and the displacement
+        /// scales the same way as in Run.
         /// </summary>
         public void Strafe(float value)
         {
@@ -192,7 +192,7 @@ namespace BrireLor
                 var rigidBody = gameObject.GetComponent<Rigidbody>();
 
                 if (rigidBody != null)
-                    rigidBody.MovePosition(rigidBody.transform.position + Vector3.left * value * this.BaseSpeed * Time.deltaTime);
+                    rigidBody.MovePosition(rigidBody.transform.position + rigidBody.transform.rotation * Vector3.left * value * this.BaseSpeed * Time.deltaTime);
                 else
                     this.transform.Translate(Vector3.left * value * this.BaseSpeed * Time.deltaTime);
 
@@ -200,7 +200,7 @@ namespace BrireLor
                 if (Animated)
                 {
                     Animator.SetFloat(AnimationHorizontalField, value);
-                    Animator.SetFloat(AnimationMagnitudeField, this.BaseSpeed);
+                    Animator.SetFloat(AnimationMagnitudeField, this.Sprinting ? this.sprintMagnitude : this.BaseSpeed);
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace BrireLor
                     // Rotate passes the current pitch as x, so the sign of the horizontal
                     // parameter follows the pitch, not the turn direction.
                     Animator.SetFloat(AnimationHorizontalField, direction.x > 0 ? 1 : -1);
-                    Animator.SetFloat(AnimationMagnitudeField, this.BaseSpeed);
+                    Animator.SetFloat(AnimationMagnitudeField, this.Sprinting ? this.sprintMagnitude : this.BaseSpeed);
                 }
             }
 

@@ -131,14 +131,17 @@ namespace BrireLor
         #region Constructors
 
         /// <summary>
-        /// Only the three inventory lists are created here. The dictionaries are left to
-        /// InitializeStats, and the TemporarilyRemoved lists are not created at all.
+        /// Only the inventory and TemporarilyRemoved lists are created here. The dictionaries are
+        /// left to InitializeStats.
         /// </summary>
         public Statistics()
         {
             InventoryItemIDs = new List<int>();
             ActiveInventoryItemIDs = new List<int>();
             InventoryItemQuantities = new List<int>();
+            StaminaTemporarilyRemovedIncrements = new List<int>();
+            MagicTemporarilyRemovedIncrements = new List<int>();
+            HealthTemporarilyRemovedIncrements = new List<int>();
         }
 
         #endregion

@@ -294,10 +294,8 @@ namespace BrireLor
             }
 
             if (this.Stats.CanHealS)
-                if (Stats.Stamina < Stats.MaxStamina)
+                if (Stats.Stamina != Stats.MaxStamina)
                 {
-                    // This check repeats the outer one, so the else branch that clamps to the
-                    // maximum is never reached.
                     if (Stats.Stamina < Stats.MaxStamina)
                         Stats.Stamina += Stats.StaminaRecoveryRate;
                     else
@@ -305,7 +303,7 @@ namespace BrireLor
                     updateStatusUI();
                 }
             if (this.Stats.CanHealM)
-                if (Stats.Magic < Stats.MaxMagic)
+                if (Stats.Magic != Stats.MaxMagic)
                 {
                     if (Stats.Magic < Stats.MaxMagic)
                         Stats.Magic += Stats.MagicRecoveryRate;

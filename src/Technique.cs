@@ -70,9 +70,9 @@ namespace BrireLor
         public void Use()
         {
 
-            // Allowed when either nonzero cost can be paid with some left over, or when both costs
-            // are zero. Both costs are then charged even if only one of them could be paid.
-            if((StaminaCost != 0 && this.Weapon.Actor.Stats.Stamina > StaminaCost) || (MagicCost != 0 && this.Weapon.Actor.Stats.Magic > MagicCost) || (MagicCost== 0 && StaminaCost == 0))
+            // Allowed when every nonzero cost can be paid with some left over; both costs are then
+            // charged.
+            if((StaminaCost == 0 || this.Weapon.Actor.Stats.Stamina > StaminaCost) && (MagicCost == 0 || this.Weapon.Actor.Stats.Magic > MagicCost))
             {
 
             switch (this.EquipSlots)

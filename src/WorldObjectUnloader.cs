@@ -47,6 +47,7 @@ namespace BrireLor
                         WorldObject wo = cell.gameObject.transform.GetChild(j).GetComponent<WorldObject>();
                         WorldObjectPlacement wop = new WorldObjectPlacement();
                         wop.InstanceID = wo.InstanceID;
+                        wop.Quantity = wo.ItemAmount;
                         wop.FriendlyName = wo.Name;
                         wop.Type = wo.Type;
                         wop.Key = wo.Key;

@@ -49,6 +49,12 @@ namespace Tests
         [Fact]
         public void UnknownCommandLogsAnError()
         {
+            Scene.Press("`");
+            Scene.Press("up");
+            Scene.Press("return");
+
+            Assert.Equal("ERROR - '' IS NOT A VALID COMMAND - (  )", this.scene.CommandConsole.consoleLines[9]);
+
             this.type("jump guard");
 
             Assert.Equal("ERROR - 'jump' IS NOT A VALID COMMAND - ( jump guard )", this.scene.CommandConsole.consoleLines[9]);

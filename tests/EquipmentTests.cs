@@ -84,6 +84,16 @@ namespace Tests
             Assert.Equal(40f, slash.Weapon.Actor.Stats.Stamina);
             Assert.False(slash.CharacterAnimator.GetBool("UseRightEquipment"));
             Assert.Equal(0, used);
+
+            slash.StaminaCost = 10;
+            slash.MagicCost = 10;
+            slash.Weapon.Actor.Stats.Magic = 5f;
+            slash.Weapon.Actor.Stats.CanHealM = false;
+            slash.Use();
+            Scene.Frames(30);
+
+            Assert.Equal(40f, slash.Weapon.Actor.Stats.Stamina);
+            Assert.Equal(0, used);
         }
 
         [Fact]

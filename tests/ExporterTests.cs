@@ -33,6 +33,7 @@ namespace Tests
             WorldObject barrel = child("Barrel", cell, new Vector3(1f, 2f, 3f)).AddComponent<WorldObject>();
             barrel.InstanceID = "barrel1";
             barrel.Type = WorldObjectType.Container;
+            barrel.ItemAmount = 3;
             WorldObjectUnloader unloader = terrain.AddComponent<WorldObjectUnloader>();
 
             unloader.UnloadAll();
@@ -47,6 +48,7 @@ namespace Tests
             JsonElement placement = cellData.GetProperty("WorldObjectPlacements")[0];
             Assert.Equal("barrel1", placement.GetProperty("InstanceID").GetString());
             Assert.Equal(1, placement.GetProperty("Type").GetInt32());
+            Assert.Equal(3, placement.GetProperty("Quantity").GetInt32());
             Assert.Equal(new[] { 11f, 2f, 23f }, new[] { placement.GetProperty("PositionX").GetSingle(), placement.GetProperty("PositionY").GetSingle(), placement.GetProperty("PositionZ").GetSingle() });
         }
 

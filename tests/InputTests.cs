@@ -70,6 +70,19 @@ namespace Tests
         }
 
         [Fact]
+        public void HoldingTheButtonOverARowAndItsLabelActivatesTheRowOnce()
+        {
+            int activations = 0;
+            this.scene.MenuManager.Options[0] = new UnityEvent();
+            this.scene.MenuManager.Options[0].AddListener(() => activations++);
+            Input.mousePosition = new Vector3(960f, 540f, 0f);
+            Input.SetMouseButton(0, true);
+            Scene.Frames(3);
+
+            Assert.Equal(1, activations);
+        }
+
+        [Fact]
         public void WorldControlsMoveSwitchCameraAndOpenTheInventory()
         {
             this.scene.InputManager.CurrentState = InputState.World;
@@ -126,6 +139,13 @@ namespace Tests
             Assert.Equal(InputScheme.PC, this.scene.InputManager.CurrentScheme);
 
             Input.SetKey("w", false);
+            Input.SetKey("f", true);
+            Scene.Frames(1);
+
+            Assert.True(this.scene.InputManager.activateInputState);
+            Assert.Equal(0f, this.scene.InputManager.changeCameraInputState);
+
+            Input.SetKey("f", false);
             Input.SetAxis("LeftAnalogVertical", 0.5f);
             Scene.Frames(1);
 

@@ -35,6 +35,15 @@ namespace Tests
             Assert.Equal("(1.00, 0.00, 1.00)", this.motor.transform.position.ToString());
             Assert.Equal(10f, this.motor.transform.eulerAngles.y, 3);
             Assert.True(this.motor.CameraManager.shouldRealign);
+
+            this.motor.DriveRotateRight = false;
+            this.motor.transform.position = Vector3.zero;
+            this.motor.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            this.scene.Guard.AddComponent<Rigidbody>();
+            this.motor.DriveBackward = true;
+            Scene.Frames(60);
+
+            Assert.Equal("(1.00, 0.00, 0.00)", this.motor.transform.position.ToString());
         }
 
         [Fact]
@@ -56,9 +65,11 @@ namespace Tests
         {
             this.motor.Actor.Stats.Stamina = 50f;
             this.motor.StartSprint();
+            this.motor.DriveForward = true;
             Scene.Frames(5);
 
             Assert.Equal(40f, this.motor.Actor.Stats.Stamina, 3);
+            Assert.Equal(1.5f, this.motor.Animator.GetFloat("InputMagnitude"));
 
             this.motor.Actor.Stats.CanHealS = false;
             this.motor.Actor.Stats.Stamina = 0f;

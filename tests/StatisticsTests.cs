@@ -145,6 +145,12 @@ namespace Tests
             Assert.Equal(new List<int> { 7 }, this.guard.Stats.StaminaTemporarilyRemovedIncrements);
             Assert.Equal(new List<int> { 3 }, this.guard.Stats.MagicTemporarilyRemovedIncrements);
             Assert.Equal(70f, this.guard.Stats.Stamina);
+
+            this.guard.Stats = null;
+            this.guard.InitializeStats();
+            this.guard.ExpendStamina(2f, true);
+
+            Assert.Equal(new List<int> { 2 }, this.guard.Stats.StaminaTemporarilyRemovedIncrements);
         }
 
         [Fact]

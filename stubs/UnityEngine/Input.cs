@@ -14,6 +14,7 @@ namespace UnityEngine
         D,
         F,
         S,
+        V,
         W,
         X,
         Tab,
