@@ -72,17 +72,17 @@ namespace BrireLor
                     // Momentum multiplies the damage here, but in the Partial and Full cases it is
                     // added. For example, 10 base damage at momentum 5 gives 10 here (10 * 1.0),
                     // and 5 under Partial ((10 + 1) * 0.5 = 5.5, cast to 5).
-                    finalDamage = (int)((float)baseDamage * (momentum * momentumToDamageMultiplier) * (Stats.OffBalance ? criticalBlowMultiplier : 1));
+                    finalDamage = (int)(baseDamage * (momentum * momentumToDamageMultiplier) * (Stats.OffBalance ? criticalBlowMultiplier : 1));
                     if (Stats.OffBalance)
                         ReceiveCriticalBlow(finalDamage, momentum, slot, damageType);
                     if (weaponHitEvent != null)
                         weaponHitEvent.Invoke();
                     break;
                 case ProtectionLevel.Partial:
-                    finalDamage = (int)(partialProtectionMultiplier * (float)(baseDamage + momentum * momentumToDamageMultiplier));
+                    finalDamage = (int)(partialProtectionMultiplier * (baseDamage + momentum * momentumToDamageMultiplier));
                     break;
                 case ProtectionLevel.Full:
-                    finalDamage = (int)(fullProtectionMultiplier * (float)(baseDamage + momentum * momentumToDamageMultiplier));
+                    finalDamage = (int)(fullProtectionMultiplier * (baseDamage + momentum * momentumToDamageMultiplier));
                     // Full protection can never be fatal: the damage is capped to leave at least 1
                     // health.
                     if (finalDamage >= Stats.Health)
