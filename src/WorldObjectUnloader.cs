@@ -53,7 +53,7 @@ namespace BrireLor
                         wop.Key = wo.Key;
                         // Positions are stored relative to the terrain by adding the cell offset.
                         wop.PositionX = wo.gameObject.transform.localPosition.x + cell.gameObject.transform.localPosition.x;
-                        wop.PositionY = wo.gameObject.transform.localPosition.y + cell.gameObject.transform.localPosition.y; ;
+                        wop.PositionY = wo.gameObject.transform.localPosition.y + cell.gameObject.transform.localPosition.y;
                         wop.PositionZ = wo.gameObject.transform.localPosition.z + cell.gameObject.transform.localPosition.z;
                         // These are quaternion components, not Euler angles.
                         wop.RotationX = wo.gameObject.transform.rotation.x;
