@@ -484,8 +484,8 @@ namespace BrireLor
             {
                 // try to avoid making changes here unless you have a firm grasp of what is going on here.
                 if (handleInputChordedTimerActive[inputName]) { handleInputChordedTimer[inputName] += Time.deltaTime; } // chorded input timer
-                // The timer advances only from the second pressed frame on, because line 442 arms
-                // it after the first frame.
+                // The timer advances only from the second pressed frame on, because it is armed
+                // below, after the first frame.
                 if (handleInputTimerActive[inputName]) { handleInputTimer[inputName] += Time.deltaTime; } // input timer
                 handleInputState[inputName] = true;
                 if (!handleInputOldState[inputName]) // if the input was not pressed on the previous frame
