@@ -180,7 +180,7 @@ namespace BrireLor
                             KillActor(actorInstanceID);
                             break;
                         case "resurrect":
-                            RessurrectActor(actorInstanceID);
+                            ResurrectActor(actorInstanceID);
                             break;
                         case "spawn":
                             SpawnActor(actorInstanceID, parameter);
@@ -225,9 +225,9 @@ namespace BrireLor
             consoleLines = newConsoleLines;
         }
 
-        private void SetStat(string instaceID, string parameter)
+        private void SetStat(string instanceID, string parameter)
         {
-            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>();
+            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instanceID).GetComponent<StatisticsManager>();
             // The parameter must be "name=value"; with no '=' the [1] index throws, and a
             // non-numeric value makes float.Parse throw.
             string statToSet = parameter.Split('=')[0];
@@ -243,51 +243,51 @@ namespace BrireLor
             }
         }
 
-        private void KillActor(string instaceID)
+        private void KillActor(string instanceID)
         {
-            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>();
+            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instanceID).GetComponent<StatisticsManager>();
             // Killing sets Health to 0 and clearing Alive; resurrect sets Health to 1.
             sm.Stats.Alive = false;
             sm.Stats.Health = 0.0f;
         }
 
-        private void RessurrectActor(string instaceID)
+        private void ResurrectActor(string instanceID)
         {
-            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>();
+            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instanceID).GetComponent<StatisticsManager>();
             sm.Stats.Alive = true;
             sm.Stats.Health = 1.0f;
         }
 
-        private void SpawnActor(string instaceID, int? instanceCount = 1)
+        private void SpawnActor(string instanceID, int? instanceCount = 1)
         {
-            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>();
+            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instanceID).GetComponent<StatisticsManager>();
             // Each copy is registered under the id followed by the count of registered actors,
             // e.g. guard2, so later commands can address it.
             for (int i = 0; i < instanceCount; i++)
             {
                 GameObject copy = Instantiate(sm.gameObject, sm.transform.position, sm.transform.rotation);
-                copy.GetComponent<StatisticsManager>().Stats.ActorInstanceID = instaceID + InstanceManager.ActorInstances.Count;
+                copy.GetComponent<StatisticsManager>().Stats.ActorInstanceID = instanceID + InstanceManager.ActorInstances.Count;
                 InstanceManager.ActorInstances.Add(copy);
             }
         }
 
-        private void RespawnActor(string instaceID)
+        private void RespawnActor(string instanceID)
         {
-            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>();
+            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instanceID).GetComponent<StatisticsManager>();
             sm.Stats.Alive = true;
             sm.Stats.Health = sm.Stats.MaxHealth;
             sm.Stats.Stamina = sm.Stats.MaxStamina;
             sm.Stats.Magic = sm.Stats.MaxMagic;
         }
 
-        private void DespawnActor(string instaceID)
+        private void DespawnActor(string instanceID)
         {
-            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>();
+            StatisticsManager sm = InstanceManager.GetActorInstanceByID(instanceID).GetComponent<StatisticsManager>();
             // Despawn destroys the whole actor object that holds the StatisticsManager.
             Destroy(sm.gameObject);
         }
 
-        private void SetActorToPlayer(string instaceID)
+        private void SetActorToPlayer(string instanceID)
         {
             // Player control moves by turning off every child named "PlayerAgent" on the current
             // player and turning on the same children on the new actor.
@@ -299,7 +299,7 @@ namespace BrireLor
                     childTransform.gameObject.SetActive(false);
             }
 
-            GameObject newPlayerActorInstance = InstanceManager.GetActorInstanceByID(instaceID);
+            GameObject newPlayerActorInstance = InstanceManager.GetActorInstanceByID(instanceID);
             foreach(Transform childTransform in newPlayerActorInstance.transform)
             {
                 if(childTransform.gameObject.name == "PlayerAgent")
@@ -307,20 +307,20 @@ namespace BrireLor
             }
 
             RuntimeManager.PlayerActorInstance = newPlayerActorInstance;
-            InstanceManager.CurrentPlayerActorInstanceID = instaceID;
+            InstanceManager.CurrentPlayerActorInstanceID = instanceID;
         }
 
-        private void ToggleActorGodMode(string instaceID)
+        private void ToggleActorGodMode(string instanceID)
         {
-            Statistics Stats = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<StatisticsManager>().Stats;
+            Statistics Stats = InstanceManager.GetActorInstanceByID(instanceID).GetComponent<StatisticsManager>().Stats;
             Stats.Invincible = !Stats.Invincible;
         }
 
-        private void DriveMotor(string instaceID, string direction)
+        private void DriveMotor(string instanceID, string direction)
         {
             // Each direction word toggles its drive flag, so typing the same command twice stops
             // it; other words do nothing.
-            Motor motor = InstanceManager.GetActorInstanceByID(instaceID).GetComponent<Motor>();
+            Motor motor = InstanceManager.GetActorInstanceByID(instanceID).GetComponent<Motor>();
 
             switch(direction)
             {
